@@ -36,7 +36,7 @@ namespace DK2BananaEditor
             int index_A = 0;
             // If width or height is zero, the loop never runs and nothing is read. The result is
             // then true with an empty set.
-            while (index_X < width)
+            while (index_X < width && height > 0)
             {
                 //システム上展開可能な範囲を超える場合はそのデータを反映させずに終了
                 if (index_X < 32 && index_Y < 24)
@@ -72,6 +72,12 @@ namespace DK2BananaEditor
                     index_Y = height - 1;
                     index_X++;
                 }
+            }
+
+            //途中まで読んだバイトの次へ
+            if (index_A != 0)
+            {
+                Data++;
             }
 
             return true;

@@ -29,6 +29,16 @@ namespace DK2BananaEditor.Tests
             Image(3, 5, 0x95, 0x59);
             Assert.True(banana.GetBananaSet(0x100, 0));
             Assert.Equal(rows, Rows());
+            //15 bits: 2 header bytes and 2 data bytes, the last one partly read
+            Assert.Equal(banana.Bananaset_Start + 4, banana.Data);
+        }
+
+        [Fact]
+        public void GetOfHeightZeroGivesAnEmptySet()
+        {
+            Image(3, 0);
+            Assert.True(banana.GetBananaSet(0x100, 0));
+            Assert.Empty(banana.set);
         }
 
         [Fact]
