@@ -103,7 +103,7 @@ namespace DK2BananaEditor
             //バイトフラグのインデックス
             int index_F = 0;
             byte bytedata;
-            while (index_X < w)
+            while (index_X < w && h > 0)
             {
                 //1バイト書き込み用の配列に1ビット分転記
                 flags[index_F] = System.Convert.ToByte(Set[index_X, index_Y]);

@@ -34,11 +34,13 @@ namespace DK2BananaEditor.Tests
         }
 
         [Fact]
-        public void GetOfHeightZeroGivesAnEmptySet()
+        public void HeightZeroGivesAnEmptySetThatWritesBackAsItWas()
         {
-            Image(3, 0);
+            Image(3, 0, 0xAA);
             Assert.True(banana.GetBananaSet(0x100, 0));
             Assert.Empty(banana.set);
+            banana.SetBananaSet(0xC0, 0x0104, banana.set);
+            Assert.Equal(new byte[] { 3, 0, 0xAA }, Program.buf.Skip(0x104).Take(3));
         }
 
         [Fact]
