@@ -42,7 +42,7 @@ namespace DK2BananaEditor
                 if (index_X < 32 && index_Y < 24)
                 {
                     //ビットごとにsetに格納 0の場合はfalse、1の場合はtrue
-                    set[index_X, index_Y] = (((data_rw.read_data_byte(Program.buf, Data) & (1 << index_A)) == 0) ? (false) : (true));
+                    set[index_X, index_Y] = (data_rw.read_data_byte(Program.buf, Data) & (1 << index_A)) != 0;
                 }
                 else
                 {
