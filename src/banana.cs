@@ -106,7 +106,7 @@ namespace DK2BananaEditor
             while (index_X < w && h > 0)
             {
                 //1バイト書き込み用の配列に1ビット分転記
-                flags[index_F] = System.Convert.ToByte(Set[index_X, index_Y]);
+                flags[index_F] = Convert.ToByte(Set[index_X, index_Y]);
 
                 //次のビットへ
                 if (++index_F == 8)
